@@ -1,0 +1,9 @@
+namespace Library
+{
+	/// <summary>
+	/// Packet of Hosp Records handed to a ProdRemote class.
+	/// </summary>
+	public class Packet
+	{
+	}
+}
