@@ -8,6 +8,8 @@ using Xunit;
 
 public class ProdRemoteLoadTests
 {
+	private static MetadataReference[] s_refs = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
+		.Append(typeof(ProdRemote).Assembly.Location).Distinct().Select(p => MetadataReference.CreateFromFile(p)).ToArray();
 	private string m_szDir = Directory.CreateTempSubdirectory().FullName + "/";
 
 	/// <summary>
@@ -15,10 +17,8 @@ public class ProdRemoteLoadTests
 	/// </summary>
 	private void Compile(string a_name, string a_code)
 	{
-		var refs = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
-			.Append(typeof(ProdRemote).Assembly.Location).Distinct().Select(p => MetadataReference.CreateFromFile(p));
 		var comp = CSharpCompilation.Create(Path.GetFileNameWithoutExtension(a_name), new[] { CSharpSyntaxTree.ParseText("using System; using Library; " + a_code) },
-			refs, new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+			s_refs, new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
 		Assert.True(comp.Emit(m_szDir + a_name).Success);
 	}
 
